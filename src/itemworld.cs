@@ -215,10 +215,10 @@ public class itemworld : MonoBehaviour
 			if (!luna_scema.gameobj [51].activeSelf && n_monstr_attack == 4) {
 				luna_scema.gameobj [51].SetActive (true);
 				luna_scema.gameobj[52].GetComponent<SpriteRenderer>().color = vSetColor(0f, 0.9f, 1f, 1f);
-			// The slow halves hero_speed once, while gameobj[51] is off. The speed before the slow
+			// The slow halves real_herospeed once, while gameobj[51] is off. The speed before the slow
 			// is saved in push_speed so it can be restored when attacks stop.
-			push_speed = luna_scema.hero_speed;
-			luna_scema.hero_speed = luna_scema.hero_speed *0.5f;
+			push_speed = luna_scema.real_herospeed;
+			luna_scema.real_herospeed = luna_scema.real_herospeed *0.5f;
 		}
 		luna_scema.gameobj [38].GetComponent<Animator> ().Play (Animator.StringToHash ("energyup"));
 	} else {
@@ -227,7 +227,7 @@ public class itemworld : MonoBehaviour
 		if (luna_scema.gameobj [51].activeSelf) {
 				luna_scema.gameobj [51].SetActive (false);
 				luna_scema.gameobj[52].GetComponent<SpriteRenderer>().color = vSetColor(1f, 1f, 1f, 1f);
-			luna_scema.hero_speed = push_speed;
+			luna_scema.real_herospeed = push_speed;
 		}
 	}
 	luna_scema.unlock_control ();

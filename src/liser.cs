@@ -14,7 +14,7 @@ public class liser : MonoBehaviour {
 		gameObject.transform.localScale = vSetGetVector3(gameObject.transform.localScale.x, 0, gameObject.transform.localScale.z);
 		gameObject.SetActive(false);
 	}
-	void onEnable(){
+	void OnEnable(){
 		scaley = 0;
 		gameObject.transform.localScale = vSetGetVector3(gameObject.transform.localScale.x, 0, gameObject.transform.localScale.z);
 	}

@@ -89,7 +89,7 @@ public class lunageme : MonoBehaviour {
 	int max_nlo_creat=0; 	//How NLO add on map for attack
 	bool nlo_init_num = false;
 	
-	float real_herospeed=1f;
+	public float real_herospeed=1f;
 	int pre_set_nlo_head=-1;
 	
 	void init_hit_aura1() {
@@ -661,7 +661,7 @@ public class lunageme : MonoBehaviour {
 		optimize_render();
 		pre_init_terran();
 		set_inter_parametr();
-		
+		set_nlo_head();
 	}
 	void test_mineral(){
 		timeTest+=Time.deltaTime;
