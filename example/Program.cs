@@ -32,7 +32,7 @@ static class Program
 		Global.upgrade_game[4] = 3;
 		s = scene.build(7);
 		frames(30);
-		if (args.Length == 0) args = new string[] { "down", "down", "right", "down" };
+		if (args.Length == 0) args = new string[] { "down", "down", "right", "right", "down" };
 		int seen = AndroidJavaObject.calls.Count;
 		Console.WriteLine("touch                   hero          energy storage score/money  level$ depth rival$ type  bridge");
 		foreach (string a in args)

@@ -180,7 +180,10 @@ public class jobs
 		beam.max_delta = 10;
 		frames(2);
 		Assert.Equal(8, beam.transform.localScale.y, 2);
-		frames(1);
+		beam.gameObject.SetActive(false);
+		lg.create_laser_attack(beam.transform, go(40).transform, 30);
+		Assert.Equal(0, beam.transform.localScale.y);
+		frames(3);
 		Assert.False(beam.gameObject.activeSelf);
 
 		lg.inter_energy = 20;
