@@ -12,22 +12,34 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) { LayerMask m; m.value = v; return m; }
 	}
 
+	/// <summary>
+	/// A collider's world geometry (centre, half size, turn) is placed when the scene is walked,
+	/// from its object's place in the hierarchy.
+	/// </summary>
 	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		// The offset is scaled and turned with the object.
-		internal Vector2 center
+		internal float cx, cy, hx, hy, cs = 1, sn;
+		internal void Place(Vector3 p, Vector3 s, float angle)
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale, p = transform.position;
-				float ox = offset.x * s.x, oy = offset.y * s.y, c = (float)Math.Cos(angle), n = (float)Math.Sin(angle);
-				return new Vector2(p.x + ox * c - oy * n, p.y + ox * n + oy * c);
-			}
+			cs = angle == 0 ? 1 : (float)Math.Cos(angle);
+			sn = angle == 0 ? 0 : (float)Math.Sin(angle);
+			float ox = offset.x * s.x, oy = offset.y * s.y;
+			cx = p.x + ox * cs - oy * sn;
+			cy = p.y + ox * sn + oy * cs;
+			Size(s);
 		}
-		internal abstract Vector2 half { get; }
-		internal float angle { get { return transform.rotation.angle; } }
+		internal void Place() { Place(transform.position, transform.lossyScale, transform.rotation.angle); }
+		internal abstract void Size(Vector3 s);
+		internal virtual bool Holds(float x, float y, float pad)
+		{
+			float dx = x - cx, dy = y - cy;
+			return Math.Abs(dx * cs + dy * sn) <= hx + pad && Math.Abs(-dx * sn + dy * cs) <= hy + pad;
+		}
+		// Half size of the world-aligned box around it.
+		internal float rx { get { return hx * Math.Abs(cs) + hy * Math.Abs(sn); } }
+		internal float ry { get { return hx * Math.Abs(sn) + hy * Math.Abs(cs); } }
 		internal Rigidbody2D attachedRigidbody
 		{
 			get
@@ -36,38 +48,19 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		// The point in this collider's own frame, centred and unturned.
-		internal Vector2 Local(Vector2 p)
-		{
-			float dx = p.x - center.x, dy = p.y - center.y, c = (float)Math.Cos(-angle), s = (float)Math.Sin(-angle);
-			return new Vector2(dx * c - dy * s, dx * s + dy * c);
-		}
-		internal virtual bool Holds(Vector2 p, float pad)
-		{
-			Vector2 l = Local(p), h = half;
-			return Math.Abs(l.x) <= h.x + pad && Math.Abs(l.y) <= h.y + pad;
-		}
-		// Half size of the world-aligned box around it.
-		internal Vector2 Reach()
-		{
-			Vector2 h = half;
-			float c = Math.Abs((float)Math.Cos(angle)), s = Math.Abs((float)Math.Sin(angle));
-			return new Vector2(h.x * c + h.y * s, h.x * s + h.y * c);
-		}
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		internal override Vector2 half { get { Vector3 s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); } }
+		internal override void Size(Vector3 s) { hx = Math.Abs(size.x * s.x) / 2; hy = Math.Abs(size.y * s.y) / 2; }
 	}
 
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		internal float r { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-		internal override Vector2 half { get { return new Vector2(r, r); } }
-		internal override bool Holds(Vector2 p, float pad) { return Vector2.Distance(p, center) <= r + pad; }
+		internal override void Size(Vector3 s) { hx = hy = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
+		internal override bool Holds(float x, float y, float pad) { return (x - cx) * (x - cx) + (y - cy) * (y - cy) <= (hx + pad) * (hx + pad); }
 	}
 
 	public class Rigidbody2D : Component
@@ -101,9 +94,7 @@ namespace UnityEngine
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D hit;
-			foreach (Collider2D c in Colliders())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Holds(origin, 0)) { hit.collider = c; return hit; }
-			hit.collider = null;
+			hit.collider = Walk(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.Holds(origin.x, origin.y, 0));
 			return hit;
 		}
 
@@ -111,42 +102,57 @@ namespace UnityEngine
 		static List<Collider2D> Colliders()
 		{
 			List<Collider2D> all = new List<Collider2D>();
-			foreach (GameObject g in Engine.roots.ToArray()) Collect(g, all);
+			Walk(c => { all.Add(c); return false; });
 			return all;
 		}
-		static void Collect(GameObject g, List<Collider2D> all)
+		// Places the enabled colliders of active objects in scene order; stops at the first that
+		// take accepts.
+		static Collider2D Walk(Func<Collider2D, bool> take)
 		{
-			if (!g.activeSelf) return;
-			foreach (Component c in g.components) if (c is Collider2D && ((Collider2D)c).enabled) all.Add((Collider2D)c);
-			foreach (Transform t in g.transform.children) Collect(t.gameObject, all);
+			for (int i = 0; i < Engine.roots.Count; i++)
+			{
+				Collider2D c = Walk(Engine.roots[i].transform, Vector3.zero, Vector3.one, 0, take);
+				if (c != null) return c;
+			}
+			return null;
+		}
+		static Collider2D Walk(Transform t, Vector3 pp, Vector3 ps, float pa, Func<Collider2D, bool> take)
+		{
+			if (!t.gameObject.activeSelf) return null;
+			Vector3 p = pp + Vector3.Scale(ps, t.localPosition), s = Vector3.Scale(ps, t.localScale);
+			float a = pa + (t.localRotation.z == 0 ? 0 : t.localRotation.angle);
+			foreach (Component c in t.gameObject.components)
+			{
+				Collider2D k = c as Collider2D;
+				if (k != null && k.enabled) { k.Place(p, s, a); if (take(k)) return k; }
+			}
+			foreach (Transform ch in t.children) { Collider2D r = Walk(ch, p, s, a, take); if (r != null) return r; }
+			return null;
 		}
 
 		static bool Overlap(Collider2D a, Collider2D b, float pad)
 		{
-			Vector2 ra = a.Reach(), rb = b.Reach(), ca = a.center, cb = b.center;
-			if (Math.Abs(ca.x - cb.x) > ra.x + rb.x + pad || Math.Abs(ca.y - cb.y) > ra.y + rb.y + pad) return false;
-			if (a is CircleCollider2D && b is CircleCollider2D) return Vector2.Distance(ca, cb) <= ((CircleCollider2D)a).r + ((CircleCollider2D)b).r + pad;
+			if (Math.Abs(a.cx - b.cx) > a.rx + b.rx + pad || Math.Abs(a.cy - b.cy) > a.ry + b.ry + pad) return false;
+			if (a is CircleCollider2D && b is CircleCollider2D) return b.Holds(a.cx, a.cy, a.hx + pad);
 			if (a is CircleCollider2D || b is CircleCollider2D)
 			{
-				CircleCollider2D c = (CircleCollider2D)(a is CircleCollider2D ? a : b);
-				Collider2D box = a is CircleCollider2D ? b : a;
-				Vector2 l = box.Local(c.center), h = box.half;
-				Vector2 q = new Vector2(Math.Max(-h.x, Math.Min(h.x, l.x)), Math.Max(-h.y, Math.Min(h.y, l.y)));
-				return Vector2.Distance(l, q) <= c.r + pad;
+				Collider2D c = a is CircleCollider2D ? a : b, box = a is CircleCollider2D ? b : a;
+				float dx = c.cx - box.cx, dy = c.cy - box.cy, lx = dx * box.cs + dy * box.sn, ly = -dx * box.sn + dy * box.cs;
+				float qx = Math.Max(-box.hx, Math.Min(box.hx, lx)), qy = Math.Max(-box.hy, Math.Min(box.hy, ly));
+				return (lx - qx) * (lx - qx) + (ly - qy) * (ly - qy) <= (c.hx + pad) * (c.hx + pad);
 			}
 			// Separating axes of two turned boxes.
-			float[] angles = { a.angle, a.angle + (float)Math.PI / 2, b.angle, b.angle + (float)Math.PI / 2 };
-			foreach (float t in angles)
+			float[,] axes = { { a.cs, a.sn }, { -a.sn, a.cs }, { b.cs, b.sn }, { -b.sn, b.cs } };
+			for (int i = 0; i < 4; i++)
 			{
-				float ux = (float)Math.Cos(t), uy = (float)Math.Sin(t);
-				if (Math.Abs((cb.x - ca.x) * ux + (cb.y - ca.y) * uy) > Project(a, ux, uy) + Project(b, ux, uy) + pad) return false;
+				float ux = axes[i, 0], uy = axes[i, 1];
+				if (Math.Abs((b.cx - a.cx) * ux + (b.cy - a.cy) * uy) > Project(a, ux, uy) + Project(b, ux, uy) + pad) return false;
 			}
 			return true;
 		}
 		static float Project(Collider2D c, float ux, float uy)
 		{
-			float ang = c.angle, cs = (float)Math.Cos(ang), sn = (float)Math.Sin(ang);
-			return c.half.x * Math.Abs(cs * ux + sn * uy) + c.half.y * Math.Abs(-sn * ux + cs * uy);
+			return c.hx * Math.Abs(c.cs * ux + c.sn * uy) + c.hy * Math.Abs(-c.sn * ux + c.cs * uy);
 		}
 
 		/// <summary>
@@ -158,39 +164,44 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider2D> all = Colliders();
-			foreach (Collider2D c in all)
+			Rigidbody2D[] bodies = new Rigidbody2D[all.Count];
+			for (int i = 0; i < all.Count; i++) bodies[i] = all[i].attachedRigidbody;
+			for (int i = 0; i < all.Count; i++)
 			{
+				Collider2D c = all[i];
 				Rigidbody2D body = c.GetComponent<Rigidbody2D>();
 				if (!body || body.isKinematic || c.isTrigger) continue;
 				Transform t = c.transform;
-				foreach (Collider2D o in all)
+				for (int j = 0; j < all.Count; j++)
 				{
-					if (o.isTrigger || o.attachedRigidbody == body) continue;
-					Vector2 h = c.half, cc = c.center, oc = o.center, r = o.Reach();
-					if (Math.Abs(cc.y - oc.y) >= h.y * 0.8f + r.y || Math.Abs(cc.x - oc.x) >= h.x + r.x) continue;
-					float dx = cc.x < oc.x ? (oc.x - r.x) - (cc.x + h.x) : (oc.x + r.x) - (cc.x - h.x);
+					Collider2D o = all[j];
+					if (o.isTrigger || bodies[j] == body) continue;
+					if (Math.Abs(c.cy - o.cy) >= c.hy * 0.8f + o.ry || Math.Abs(c.cx - o.cx) >= c.hx + o.rx) continue;
+					float dx = c.cx < o.cx ? (o.cx - o.rx) - (c.cx + c.hx) : (o.cx + o.rx) - (c.cx - c.hx);
 					t.position = t.position + new Vector3(dx, 0, 0);
+					c.Place();
 				}
 				body.velocity.y -= gravity * Time.deltaTime;
-				float dy = body.velocity.y * Time.deltaTime;
-				Vector2 foot = new Vector2(c.center.x, c.center.y - c.half.y + Math.Min(dy, 0));
+				float dy = body.velocity.y * Time.deltaTime, footx = c.cx, footy = c.cy - c.hy + Math.Min(dy, 0);
 				Collider2D ground = null;
-				foreach (Collider2D o in all)
-					if (!o.isTrigger && o.attachedRigidbody != body && o.Holds(foot, 0)) { ground = o; break; }
+				for (int j = 0; j < all.Count && ground == null; j++)
+					if (!all[j].isTrigger && bodies[j] != body && all[j].Holds(footx, footy, 0)) ground = all[j];
 				if (ground != null && dy <= 0)
 				{
-					dy = ground.center.y + ground.Reach().y - (c.center.y - c.half.y);
+					dy = ground.cy + ground.ry - (c.cy - c.hy);
 					body.velocity.y = 0;
 				}
 				t.position = t.position + new Vector3(0, dy, 0);
 			}
+			all = Colliders();
 			HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
-			foreach (Collider2D a in all)
+			bodies = new Rigidbody2D[all.Count];
+			for (int i = 0; i < all.Count; i++) bodies[i] = all[i].attachedRigidbody;
+			for (int i = 0; i < all.Count; i++)
 			{
-				Rigidbody2D body = a.attachedRigidbody;
-				if (!body) continue;
-				foreach (Collider2D b in all)
-					if (b.attachedRigidbody != body && Overlap(a, b, 0.01f)) now.Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
+				if (!bodies[i]) continue;
+				for (int j = 0; j < all.Count; j++)
+					if (bodies[j] != bodies[i] && Overlap(all[i], all[j], 0.01f)) now.Add(new KeyValuePair<Collider2D, Collider2D>(all[i], all[j]));
 			}
 			foreach (var p in now)
 			{
