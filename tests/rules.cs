@@ -218,6 +218,15 @@ public class rules
 		float e = lg.inter_energy;
 		frames(60);
 		Assert.True(lg.inter_energy <= e - 43);
+
+		go(99).transform.FindChild("laser").gameObject.SetActive(false);
+		Global.select_level = 2;
+		s.rival.init_star_ai();
+		Assert.Equal(2, s.rival.type_weapon);
+		go(99).transform.position = heropos + new Vector3(3, 0, 0);
+		lg.inter_energy = 100;
+		frames(60);
+		Assert.InRange(lg.inter_energy, 85, 86);
 	}
 
 	[Fact]
