@@ -811,6 +811,7 @@ public class lunageme : MonoBehaviour {
 						int testsp = get_id_resurs(ray.transform.FindChild("mineral").GetComponent<SpriteRenderer>().sprite);
 						
 						control_storagy(10);
+						get_add_resurs(testsp,true,false);
 						min_energy(2);
 						inter_score+=5+testsp*10;						
 						// add monet level						

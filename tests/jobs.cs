@@ -81,6 +81,7 @@ public class jobs
 		Assert.Equal(60, Global.num_monet_level);
 		Assert.Equal(60, Global.num_monet);
 		Assert.Equal(10, lg.inter_storage);
+		Assert.Equal(2, Global.mineral_game[1]);
 		Assert.Equal(e - 3, lg.inter_energy, 3);
 		Assert.Equal("60", text(98));
 		Assert.Contains("$60", lg.optimize.Skip(6).Select(o => o.GetComponent<TMPro.TextMeshPro>().text));
