@@ -90,6 +90,13 @@ public class Highscore : MonoBehaviour
 			
 			SA_Singleton<GooglePlayManager>.instance.removeEventListener("score_submited", OnScoreSubmited);  
 		}
+		GooglePlayManager.ActionScoreRequestReceived -= ActionScoreRequestReceived;
+		if(!SA_Singleton<AndroidAdMobController>.IsDestroyed)
+		{
+			SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
+			SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
+			SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_ad_purchase_request", OnInAppRequest);
+		}
 	}
 
 

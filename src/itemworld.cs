@@ -29,7 +29,8 @@ public class itemworld : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		optimize++;
-		// Work runs only on odd counts, so everything below happens on every second frame.
+		// Work runs only on odd counts, so everything below happens on every second frame, and the
+		// drains below count two frames' time.
 		if(optimize%2==0)return;
 		int n_monstr_attack = 0;
 		
@@ -98,7 +99,7 @@ public class itemworld : MonoBehaviour
 					// Upgrade slots: [3] drains enemies within 4, and [4] slows enemies within 5.
 					if(dist_pl<4 && Global.upgrade_add_game[3]>0){
 						//луч хила
-						t_obj.GetComponent<enemey>().min_healt(luna_scema.damage_monster[0] * Time.deltaTime);
+						t_obj.GetComponent<enemey>().min_healt(luna_scema.damage_monster[0] * Time.deltaTime * 2);
 					}
 					if(dist_pl<5 && Global.upgrade_add_game[4]>0){
 						//луч айс
@@ -125,14 +126,14 @@ public class itemworld : MonoBehaviour
 							n_monstr_attack = 1;
 							// The drain stops once energy is 5 or less.
 							if (luna_scema.inter_energy > 5) {
-								luna_scema.energey_min_damage (luna_scema.damage_monster [0] * Time.deltaTime,false);									
+								luna_scema.energey_min_damage (luna_scema.damage_monster [0] * Time.deltaTime * 2,false);									
 							}
 						}	
 					} else 	if (t_obj.GetComponent<enemey>().id_enemey == 4) {
 						if (dist_pl<5) {
 							n_monstr_attack = 4;
 							if (luna_scema.inter_energy > 5) {
-								luna_scema.energey_min_damage (luna_scema.damage_monster [4] * Time.deltaTime,false);									
+								luna_scema.energey_min_damage (luna_scema.damage_monster [4] * Time.deltaTime * 2,false);									
 							}
 						}	
 					} else if((t_obj.GetComponent<enemey>().id_enemey == 1 || t_obj.GetComponent<enemey>().id_enemey == 2) ){					

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using TMPro;
 
@@ -365,8 +366,10 @@ public class lunageme : MonoBehaviour {
 		
 		Transform lastter = null;	
 		// Only the newest chunk is decorated; tiles are filtered to the new rows and to those
-		// above the level bottom marker.
-		foreach(Transform t in optimizeterran[id_pre_optimization].transform) {
+		// above the level bottom marker. They are listed first, as mineral tiles leave the chunk
+		// during the first pass and still take the edge pass.
+		Transform[] tiles = optimizeterran[id_pre_optimization].transform.Cast<Transform>().ToArray();
+		foreach(Transform t in tiles) {
 			if(t.tag=="grunt") {
 				// Tile y decreases downward, so "below test_bottom" means under the previously
 				// generated rows.
@@ -429,7 +432,7 @@ public class lunageme : MonoBehaviour {
 		
 		// Optimze Render
 		lock_control();
-		foreach(Transform t in optimizeterran[id_pre_optimization].transform) {
+		foreach(Transform t in tiles) {
 			if(t.tag=="grunt") {						
 				if(t.transform.position.y < test_bottom && t.name!=NameVoid) {	
 					if(t.transform.position.y < test_top) {

@@ -365,6 +365,13 @@ public class jobs
 		Assert.Equal("Leader", avatar.FindChild("txtleader").GetComponent<TMPro.TextMeshPro>().text);
 		Assert.Equal("Player", avatar.FindChild("txtname").GetComponent<TMPro.TextMeshPro>().text);
 		Assert.True(long.Parse(avatar.FindChild("txtscore").GetComponent<TMPro.TextMeshPro>().text) >= 1234);
+
+		// A destroyed Highscore no longer answers a score load.
+		Object.Destroy(s.score.gameObject);
+		frames(1);
+		avatar.gameObject.SetActive(false);
+		SA_Singleton<GooglePlayManager>.instance.LoadTopScores("YOUR_LEADERBOARD_ID", GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL, 10);
+		Assert.False(avatar.gameObject.activeSelf);
 	}
 
 	[Fact]

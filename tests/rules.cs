@@ -103,7 +103,7 @@ public class rules
 	[Fact]
 	public void star_thresholds()
 	{
-		start(4);
+		start(14);
 		norival();
 		lg.rand_terran_mineral = 0;
 		Assert.Equal(25, go(94).transform.children().Count);
