@@ -55,13 +55,13 @@ public class aienemey : MonoBehaviour {
 
 		// The effect is placed at z -10 so it draws in front of the tiles; both effects are
 		// destroyed on a timer.
-		GameObject leffect=(GameObject)GameObject.Instantiate(((lunageme)lgame).gameobj[67], vSetGetVector3(transform.position.x,transform.position.y,-10), Quaternion.identity);
+		GameObject leffect=(GameObject)GameObject.Instantiate(lgame.gameobj[67], vSetGetVector3(transform.position.x,transform.position.y,-10), Quaternion.identity);
 		GameObject.Destroy(leffect,2.5f);
 
 
 
-		leffect=(GameObject)GameObject.Instantiate(((lunageme)lgame).gameobj[68], transform.position, Quaternion.identity);
-		leffect.transform.parent=((lunageme)lgame).gameobj[47].transform;
+		leffect=(GameObject)GameObject.Instantiate(lgame.gameobj[68], transform.position, Quaternion.identity);
+		leffect.transform.parent=lgame.gameobj[47].transform;
 		leffect.name="nlodead";
 		GameObject.Destroy(leffect,20);
 
@@ -203,13 +203,13 @@ public class aienemey : MonoBehaviour {
 
 	// type_bot must be a valid index into spritehero and faceai, and below glazhero.Length, or no
 	// eyes are shown.
-	GameObject mainobj=((Transform)transform.FindChild("main")).gameObject;
+	GameObject mainobj=transform.FindChild("main").gameObject;
 		for(int i=0;i<glazhero.Length;i++){
 			if (i==type_bot){
 				mainobj.GetComponent<SpriteRenderer>().sprite=spritehero[type_bot];
 				glazhero[i].SetActive(true);
 
-		((lunageme)lgame).gameobj[95].GetComponent<SpriteRenderer>().sprite=faceai[type_bot];
+		lgame.gameobj[95].GetComponent<SpriteRenderer>().sprite=faceai[type_bot];
 
 
 			}else{
@@ -221,9 +221,9 @@ public class aienemey : MonoBehaviour {
 
 
 Global.num_monet_ai=0;
-	((lunageme)lgame).gameobj[96].GetComponent<TextMeshPro>().text=string.Format("LV:{0}",level_bot+1);
-	((lunageme)lgame).gameobj[97].GetComponent<TextMeshPro>().text=Global.num_monet_ai.ToString();
-((lunageme)lgame).gameobj[102].GetComponent<TextMeshPro>().text=string.Format("${0}",Global.num_raznicamonet.ToString());
+	lgame.gameobj[96].GetComponent<TextMeshPro>().text=string.Format("LV:{0}",level_bot+1);
+	lgame.gameobj[97].GetComponent<TextMeshPro>().text=Global.num_monet_ai.ToString();
+lgame.gameobj[102].GetComponent<TextMeshPro>().text=string.Format("${0}",Global.num_raznicamonet.ToString());
 
 	// Teleport_ai also calls init_ai, so the path, cargo and reload state are reset here too.
 	Teleport_ai();
@@ -263,13 +263,13 @@ Global.num_monet_ai=0;
 
 		int tmineral=0;
 
-		foreach(Transform child in ((lunageme)lgame).gameobj[94].transform){
-			if((child).name!="GruntMineral")continue;
+		foreach(Transform child in lgame.gameobj[94].transform){
+			if(child.name!=lgame.NameGruntMineral)continue;
 			tmineral++;
 			
 
 
-float distcheck=Vector2.Distance((child).transform.position, gameObject.transform.position);
+float distcheck=Vector2.Distance(child.position, gameObject.transform.position);
 
 
 if(distance>distcheck){
@@ -287,10 +287,10 @@ if(distance>distcheck){
 			
 			if(Global.num_monet_ai>Global.num_monet_level){
 
-	  ((lunageme)lgame).gameobj[70].GetComponent<maincontrol>().type_game=7;
+	  lgame.gameobj[70].GetComponent<maincontrol>().type_game=7;
 
 			}else{
-	  ((lunageme)lgame).gameobj[70].GetComponent<maincontrol>().type_game=2;
+	  lgame.gameobj[70].GetComponent<maincontrol>().type_game=2;
 }
 			
 		}
@@ -316,7 +316,7 @@ if(distance>distcheck){
 		// Digging is checked only when steep is 0, that is once per half tile of travel, not every
 		// frame.
 		if(steep==0){
-			((lunageme)lgame).lock_control();
+			lgame.lock_control();
 			// The bot's own collider is disabled so the probe ray does not hit the bot itself.
 			gameObject.GetComponent<BoxCollider2D>().enabled=false;
 			
@@ -325,11 +325,11 @@ if(distance>distcheck){
 			if (rt && (rt.transform.tag=="grunt")) {
 				
 
-				if(rt.transform.name==((lunageme)lgame).NameGruntMineral){
+				if(rt.transform.name==lgame.NameGruntMineral){
 					
-				AudioSource.PlayClipAtPoint(((lunageme)lgame).sound[1], gameObject.transform.position);
+				AudioSource.PlayClipAtPoint(lgame.sound[1], gameObject.transform.position);
 
-				int idmineral=((lunageme)lgame).get_id_resurs(((Transform)rt.transform.FindChild("mineral")).GetComponent<SpriteRenderer>().sprite);
+				int idmineral=lgame.get_id_resurs(rt.transform.FindChild("mineral").GetComponent<SpriteRenderer>().sprite);
 				
 
 				
@@ -337,15 +337,15 @@ if(distance>distcheck){
 					
 					// Earnings are the mineral cost times bonus, truncated: cost 25 with bonus 0.7
 					// gives 17.
-					Global.num_monet_ai+=(int)(((lunageme)lgame).costmineral[idmineral]*bonus_mineral);
+					Global.num_monet_ai+=(int)(lgame.costmineral[idmineral]*bonus_mineral);
 
 					sclad+=1;
 
-				((lunageme)lgame).gameobj[97].GetComponent<TextMeshPro>().text=Global.num_monet_ai.ToString();
+				lgame.gameobj[97].GetComponent<TextMeshPro>().text=Global.num_monet_ai.ToString();
 
 				}
 
-				((lunageme)lgame).init_void_terran(rt.transform);
+				lgame.init_void_terran(rt.transform);
 				
         
         	// Three pooled objects are reused in turn through idoptimize modulo 3.
@@ -356,16 +356,16 @@ if(distance>distcheck){
 
 				// Probes the tile one platform height below the dug tile and activates its
 				// "upgrunt" child.
-				RaycastHit2D rupgrunt=Physics2D.Raycast(vSetGetVector2(rt.transform.position.x,(rt.transform.position.y-((lunageme)lgame).sizey_platform)), Vector2.zero);
+				RaycastHit2D rupgrunt=Physics2D.Raycast(vSetGetVector2(rt.transform.position.x,(rt.transform.position.y-lgame.sizey_platform)), Vector2.zero);
 			if (rupgrunt&& (rupgrunt.transform.tag=="grunt")) {
-				((Transform)rupgrunt.transform.FindChild("upgrunt")).gameObject.SetActive(true);
+				rupgrunt.transform.FindChild("upgrunt").gameObject.SetActive(true);
 			}
 
 
 
 			}
 			gameObject.GetComponent<BoxCollider2D>().enabled=true;
-			((lunageme)lgame).unlock_control();
+			lgame.unlock_control();
 		}
 
 
@@ -375,7 +375,7 @@ if(distance>distcheck){
 		 // Steps are positive or negative on one axis only, so the absolute sum is the distance
 		 // moved this frame.
 		 steep+=Mathf.Abs(movex+movey);
-		if(steep>=((lunageme)lgame).sizey_platform*0.5f){
+		if(steep>=lgame.sizey_platform*0.5f){
 			steep=0;
 		}
 
@@ -383,7 +383,7 @@ if(distance>distcheck){
 	#region "AI_WEAPON"
 
 	private bool creat_attack(){
-	float distance =Vector2.Distance((Vector2)((lunageme)lgame).gameobj[13].transform.position,(Vector2)gameObject.transform.position);
+	float distance =Vector2.Distance(lgame.gameobj[13].transform.position,gameObject.transform.position);
 	if(distance<4.5f){
 
 		// The timer only advances while the player is within 4.5 units; the first shot waits a
@@ -391,11 +391,11 @@ if(distance>distcheck){
 		if(reload_timer>reload){
 		if(type_weapon==1){
 	Transform lpos=transform.FindChild("laser");
-			 ((liser)lpos.GetComponent<liser>()).max_delta=150;
-			 lg.GetComponent<lunageme>().create_laser_attack(lpos,((lunageme)lgame).gameobj[8].transform, damage);
+			 lpos.GetComponent<liser>().max_delta=150;
+			 lgame.create_laser_attack(lpos,lgame.gameobj[8].transform, damage);
 }else if(type_weapon==2){
-		GameObject roketa=lg.GetComponent<lunageme>().creat_roketa(transform,((lunageme)lgame).gameobj[8],false);
-		((roket)roketa.GetComponent<roket>()).damage=damage;
+		GameObject roketa=lgame.creat_roketa(transform,lgame.gameobj[8],false);
+		roketa.GetComponent<roket>().damage=damage;
 
 }
 
@@ -435,12 +435,12 @@ if(distance>distcheck){
 				// After each step the position is clamped to the target so it cannot overshoot and
 				// oscillate.
 				if(gameObject.transform.position.x>movemineral.transform.position.x){
-					move_ai(-speed*Time.deltaTime,0, -((lunageme)lgame).sizey_platform*0.5f,0);
+					move_ai(-speed*Time.deltaTime,0, -lgame.sizey_platform*0.5f,0);
 				if(gameObject.transform.position.x<movemineral.transform.position.x){
 					gameObject.transform.position=vSetGetVector2(movemineral.transform.position.x , gameObject.transform.position.y);
 				}
 				}else{
-					move_ai(speed*Time.deltaTime,0,((lunageme)lgame).sizey_platform*0.5f,0);
+					move_ai(speed*Time.deltaTime,0,lgame.sizey_platform*0.5f,0);
 								if(gameObject.transform.position.x>movemineral.transform.position.x){
 					gameObject.transform.position=vSetGetVector2(movemineral.transform.position.x , gameObject.transform.position.y);
 				}
@@ -449,14 +449,14 @@ if(distance>distcheck){
 			}else if(gameObject.transform.position.y!=movemineral.transform.position.y){
 
 				if(gameObject.transform.position.y>movemineral.transform.position.y){
-					move_ai(0,-speed*Time.deltaTime, 0, -((lunageme)lgame).sizey_platform*0.5f);
+					move_ai(0,-speed*Time.deltaTime, 0, -lgame.sizey_platform*0.5f);
 
 				if(gameObject.transform.position.y<movemineral.transform.position.y){
 					gameObject.transform.position=vSetGetVector2(movemineral.transform.position.x , movemineral.transform.position.y);
 				}
 
 				}else{
-					move_ai(0,speed*Time.deltaTime, 0,((lunageme)lgame).sizey_platform*0.5f);
+					move_ai(0,speed*Time.deltaTime, 0,lgame.sizey_platform*0.5f);
 
 				if(upeffect.activeSelf==false)upeffect.SetActive(true);
 
@@ -490,7 +490,7 @@ if(distance>distcheck){
 	void Teleport_ai(){
 		// Placed 1.3 units below the teleport marker, keeping the current z.
 		transform.position=vSetGetVector3(teleportpos.transform.position.x,teleportpos.transform.position.y-1.3f,transform.position.z);
-		GameObject leffect=(GameObject)GameObject.Instantiate(((lunageme)lgame).gameitem[2], transform.position, Quaternion.identity);
+		GameObject leffect=(GameObject)GameObject.Instantiate(lgame.gameitem[2], transform.position, Quaternion.identity);
 		GameObject.Destroy(leffect,2.5f);
 
 		init_ai();
