@@ -123,7 +123,7 @@ public class lunageme : MonoBehaviour {
 			gameobj[71].SetActive(false);
 		}
 		// Speed bonus is 0.1 per level from both upgrade sources, capped at +1.
-		float addspeed = (float) Global.upgrade_game[5]*0.1f + (float) Global.upgrade_add_game[0]*0.1f;
+		float addspeed = Global.upgrade_game[5]*0.1f + Global.upgrade_add_game[0]*0.1f;
 		if(addspeed>1f) addspeed = 1f;
 		real_herospeed = hero_speed + addspeed;
 		
@@ -162,7 +162,7 @@ public class lunageme : MonoBehaviour {
 	void min_energy(float min) {
 		// Each energy upgrade level cuts cost by 10%, with a floor of 0.01; at level 10 or more
 		// every cost becomes 0.01.
-		float mine = min*(1f-(float)Global.upgrade_game[0]*0.1f);
+		float mine = min*(1f-Global.upgrade_game[0]*0.1f);
 		if(mine<0.01f) mine=0.01f;
 		inter_energy=inter_energy-mine;
 		if(inter_energy<0) inter_energy=0;
@@ -170,7 +170,7 @@ public class lunageme : MonoBehaviour {
 	
 	public void control_storagy(float add) {
 		// Each storage upgrade level cuts the load added by 5%, but never below 1 per call.
-		add = add*(1f-(float)Global.upgrade_game[1]*0.05f);
+		add = add*(1f-Global.upgrade_game[1]*0.05f);
 		if(add<1f) add=1f;
 		if(inter_storage==0) {
 			gameobj[40].GetComponent<Animator>().Play(Animator.StringToHash("lowenergy"));
@@ -275,7 +275,7 @@ public class lunageme : MonoBehaviour {
 			pinter_storage=inter_storage;
 			gameobj[31].GetComponent<TextMeshPro>().text=string.Format("{0}%",(int)inter_storage);
 			// With 150 max storage and 75 stored the bar is 0.47.
-			float ost = 0.94f/(float)max_storagy*inter_storage;
+			float ost = 0.94f/max_storagy*inter_storage;
 			gameobj[36].transform.localScale=vSetGetVector3(ost,0.5f,1);			
 		}
 		if(pinter_level_energy != Global.upgrade_game[0]) {
@@ -358,9 +358,9 @@ public class lunageme : MonoBehaviour {
 	
 	void init_platform_level() {
 		//bottom
-		float test_bottom = 2f - ((float)(terran_endy))*sizey_platform;
+		float test_bottom = 2f - terran_endy*sizey_platform;
 		//top
-		float test_top = 2f - ((float)sizey_platform);
+		float test_top = 2f - sizey_platform;
 		
 		float test_optimetion = gameobj[2].transform.position.y+sizey_platform;
 		
@@ -457,7 +457,7 @@ public class lunageme : MonoBehaviour {
 			// A chunk at height sty is live when testy lies inside the band from sty down to
 			// terran_num_y_zona rows below it; with terran_num_y_zona=50 and sizey_platform=0.2
 			// that band is 10 units tall.
-			if(sty - ((float)terran_num_y_zona)*sizey_platform <testy) {
+			if(sty - terran_num_y_zona*sizey_platform <testy) {
 				return true;
 			}
 		}
@@ -465,10 +465,10 @@ public class lunageme : MonoBehaviour {
 	}
 	
 	void pre_init_terran() {
-		float test_bottom = 2f - ((float)(terran_endy))*sizey_platform;
+		float test_bottom = 2f - terran_endy*sizey_platform;
 		// More ground is generated when the hero comes within ten rows of the current bottom, 38
 		// tiles at a time.
-		if(test_bottom > gameobj[8].transform.localPosition.y -((float)10)*sizey_platform) {
+		if(test_bottom > gameobj[8].transform.localPosition.y -10*sizey_platform) {
 			init_terran(38);
 		}
 		//8 - main hero
@@ -498,8 +498,8 @@ public class lunageme : MonoBehaviour {
 		float t2 = gameobj[2].transform.position.y+sizey_platform;
 		while(true) {
 			
-			float t0 = gameobj[4].transform.position.x+((float)_testx)*sizex_platform;
-			float t1 = gameobj[4].transform.position.y-((float)_testy)*sizey_platform;
+			float t0 = gameobj[4].transform.position.x+_testx*sizex_platform;
+			float t1 = gameobj[4].transform.position.y-_testy*sizey_platform;
 			GameObject _ter =(GameObject) Instantiate(gameobj[3],new Vector3(t0,t1,
 										  gameobj[5].transform.position.z),Quaternion.identity);
 			_ter.transform.parent=gameobj[5].transform;
@@ -619,10 +619,10 @@ public class lunageme : MonoBehaviour {
 		gameobj[98].GetComponent<TextMeshPro>().text = Global.num_monet_level.ToString();		
 		gameobj[13].transform.localPosition = Vector3.zero;
 		gameobj[8].transform.position = new Vector3(gameobj[49].transform.position.x + 2f,gameobj[49].transform.position.y,gameobj[8].transform.position.z);
-		sizex_platform = gameobj[3].gameObject.GetComponent<BoxCollider2D>().size.x*gameobj[3].transform.localScale.x;
-		sizey_platform = gameobj[3].gameObject.GetComponent<BoxCollider2D>().size.y*gameobj[3].transform.localScale.y;
+		sizex_platform = gameobj[3].GetComponent<BoxCollider2D>().size.x*gameobj[3].transform.localScale.x;
+		sizey_platform = gameobj[3].GetComponent<BoxCollider2D>().size.y*gameobj[3].transform.localScale.y;
 		// The bottom marker sits depth rows below the hero start, nudged up a tenth of a tile.
-		gameobj[2].transform.position=new Vector3(gameobj[2].transform.position.x,(float)gameobj[8].transform.position.y-((float)depth)*sizey_platform+(sizey_platform*0.1f),gameobj[2].transform.position.z);				
+		gameobj[2].transform.position=new Vector3(gameobj[2].transform.position.x,gameobj[8].transform.position.y-depth*sizey_platform+(sizey_platform*0.1f),gameobj[2].transform.position.z);				
 		low_energy=false;
 		// Meters are rows times five; a depth of 500 rows gives 2500.
 		MaxMetrov = (int) (Mathf.Abs(gameobj[2].transform.position.y - gameobj[8].transform.position.y)/sizey_platform*5);
@@ -1145,7 +1145,7 @@ public class lunageme : MonoBehaviour {
 		if(Global.upgrade_add_game[6]>0) damage = damage * 0.7f;
 		
 		if(bonus_show) {
-			GameObject _text =(GameObject) Instantiate(gameobj[18],gameobj[8].gameObject.transform.position,Quaternion.identity);
+			GameObject _text =(GameObject) Instantiate(gameobj[18],gameobj[8].transform.position,Quaternion.identity);
 			_text.transform.FindChild("mineratext").GetComponent<TextMeshPro>().text=string.Format("-{0}",(int)damage);
 			Object.Destroy(_text,1.5f);
 		}
