@@ -259,13 +259,13 @@ public class lunageme : MonoBehaviour {
 			if(resurs_max>0) {
 				// The score bar fills at 70% of all placed minerals; with 100 placed, 70 gathered
 				// gives 0.95. Stars unlock past 21, 42 and 63 gathered.
-				float moax=resurs_max*0.7f;
-				ost = 0.95f/moax*resurs_up;
+				float fill_max=resurs_max*0.7f;
+				ost = 0.95f/fill_max*resurs_up;
 				if(ost>0.95f) ost=0.95f;
-				float drspl = moax*0.3f;
-				if(resurs_up>drspl) num_star_level=1;
-				if(resurs_up>drspl*2) num_star_level=2;
-				if(resurs_up>drspl*3) num_star_level=3;								
+				float star_step = fill_max*0.3f;
+				if(resurs_up>star_step) num_star_level=1;
+				if(resurs_up>star_step*2) num_star_level=2;
+				if(resurs_up>star_step*3) num_star_level=3;								
 			}
 			gameobj[35].transform.localScale=vSetGetVector3(ost,0.5f,1);			
 		}
@@ -291,13 +291,13 @@ public class lunageme : MonoBehaviour {
 			pinter_posmetrov=inter_posmetrov;
 			// Displayed depth total is MaxMetrov minus 9; when that is not positive the bar stays
 			// empty.
-			float ostsm = MaxMetrov-9;
-			gameobj[45].GetComponent<TextMeshPro>().text=ostsm.ToString();
+			float total_metrov = MaxMetrov-9;
+			gameobj[45].GetComponent<TextMeshPro>().text=total_metrov.ToString();
 			gameobj[44].GetComponent<TextMeshPro>().text=inter_posmetrov.ToString();
 			
 			float ost = 0f;
-			if(ostsm>0) {
-				ost = 0.93f/ostsm*pinter_posmetrov;
+			if(total_metrov>0) {
+				ost = 0.93f/total_metrov*pinter_posmetrov;
 			}
 			gameobj[46].transform.localScale=vSetGetVector3(ost,0.5f,1);
 		}
@@ -736,22 +736,22 @@ public class lunageme : MonoBehaviour {
 	/// count 2, indexes above 10 fall into slot 0.
 	/// </summary>
 	int get_add_resurs(int id,bool add,bool returnstring) {
-		int damage=1;
+		int amount=1;
 		int color=0;
 		// Sapphire
 		if (id==0 || id==2) { // id==0 dark
 			color =0;
-			if(id==2) damage=2; // light
+			if(id==2) amount=2; // light
 		}
 		// Diamond
 		else if(id==1 || id==3) {
 			color=1;
-			if(id==3) damage=2;
+			if(id==3) amount=2;
 		}
 		// Ruby
 		else if(id==4 || id==6) {
 			color=2;
-			if(id==6) damage=2;
+			if(id==6) amount=2;
 		}
 		// Gold
 		else if(id==5) {
@@ -775,20 +775,20 @@ public class lunageme : MonoBehaviour {
 		}
 		
 		// Global.mineral_game needs at least 8 slots.
-		if(add) Global.mineral_game[color]+=damage;
+		if(add) Global.mineral_game[color]+=amount;
 		
 		// return text
 		if(returnstring) {
 			switch(color) {
-				default: returnaddresurs = string.Format("+{1} {0}",Global.mineral1[Global.Select_Language],damage);break;
-				case 1:  returnaddresurs = string.Format("+{1} {0}",Global.mineral2[Global.Select_Language],damage);break;
-				case 2:  returnaddresurs = string.Format("+{1} {0}",Global.mineral3[Global.Select_Language],damage);break;
-				case 3:  returnaddresurs = string.Format("+{1} {0}",Global.mineral4[Global.Select_Language],damage);break;
-				case 4:  returnaddresurs = string.Format("+{1} {0}",Global.mineral5[Global.Select_Language],damage);break;
-				case 5:  returnaddresurs = string.Format("+{1} {0}",Global.mineral6[Global.Select_Language],damage);break;
-				case 6:  returnaddresurs = string.Format("+{1} {0}",Global.mineral7[Global.Select_Language],damage);break;
-				case 7:  returnaddresurs = string.Format("+{1} {0}",Global.mineral8[Global.Select_Language],damage);break;
-				case 8:  returnaddresurs = string.Format("+{1} {0}",Global.mineral9[Global.Select_Language],damage);break;
+				default: returnaddresurs = string.Format("+{1} {0}",Global.mineral1[Global.Select_Language],amount);break;
+				case 1:  returnaddresurs = string.Format("+{1} {0}",Global.mineral2[Global.Select_Language],amount);break;
+				case 2:  returnaddresurs = string.Format("+{1} {0}",Global.mineral3[Global.Select_Language],amount);break;
+				case 3:  returnaddresurs = string.Format("+{1} {0}",Global.mineral4[Global.Select_Language],amount);break;
+				case 4:  returnaddresurs = string.Format("+{1} {0}",Global.mineral5[Global.Select_Language],amount);break;
+				case 5:  returnaddresurs = string.Format("+{1} {0}",Global.mineral6[Global.Select_Language],amount);break;
+				case 6:  returnaddresurs = string.Format("+{1} {0}",Global.mineral7[Global.Select_Language],amount);break;
+				case 7:  returnaddresurs = string.Format("+{1} {0}",Global.mineral8[Global.Select_Language],amount);break;
+				case 8:  returnaddresurs = string.Format("+{1} {0}",Global.mineral9[Global.Select_Language],amount);break;
 				}
 		}
 		return color;
@@ -896,9 +896,9 @@ public class lunageme : MonoBehaviour {
 	void move_hero() {
 		
 		//Info Hero
-		float target_send = Mathf.Abs(gameobj[2].transform.position.y-gameobj[8].transform.position.y);
+		float dist_bottom = Mathf.Abs(gameobj[2].transform.position.y-gameobj[8].transform.position.y);
 		
-		inter_posmetrov = MaxMetrov - ((int) (target_send/sizey_platform)*5);
+		inter_posmetrov = MaxMetrov - ((int) (dist_bottom/sizey_platform)*5);
 		//roket
 		init_menu_weapon();
 		
