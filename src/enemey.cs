@@ -77,29 +77,29 @@ public class enemey : MonoBehaviour
 	void Update () {
 		
 		if(creat_rocket > 0)
-		creat_rocket -= Time.deltaTime*1.0f;
+		creat_rocket -= Time.deltaTime;
 		else
 		creat_rocket = 0;
 		
 		lunagame.GetComponent<lunageme>().lock_control();
-		int lr_caeray = 0;
+		int lr_terran = 0;
 		LayerMask maskTerran = lunagame.GetComponent<lunageme>().terranmask;
 		// With a zero direction the raycast acts as a point probe 0.3 units to each side.
-		RaycastHit2D hit2d = Physics2D.Raycast(vSetGetVector2(gameObject.transform.position.x-0.3f,gameObject.transform.position.y), Vector2.zero,1f, (int)maskTerran);
+		RaycastHit2D hit2d = Physics2D.Raycast(vSetGetVector2(gameObject.transform.position.x-0.3f,gameObject.transform.position.y), Vector2.zero,1f, maskTerran);
 		if (hit2d)
 		{
-			lr_caeray = 1;
+			lr_terran = 1;
 			dir = false;
 		}
-		hit2d = Physics2D.Raycast(vSetGetVector2(gameObject.transform.position.x+0.3f,gameObject.transform.position.y), Vector2.zero,1f, (int)maskTerran);
+		hit2d = Physics2D.Raycast(vSetGetVector2(gameObject.transform.position.x+0.3f,gameObject.transform.position.y), Vector2.zero,1f, maskTerran);
 		if (hit2d)
 		{
 			dir = true;
-			lr_caeray++;
+			lr_terran++;
 		}
 		// Terrain on both sides stops movement. Terrain on one side turns the enemy away from it.
 		// With no terrain it keeps its last direction.
-		if(lr_caeray != 2  && !stop)
+		if(lr_terran != 2  && !stop)
 		{
 		   if(!dir)
 		   {
