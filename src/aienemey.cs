@@ -13,7 +13,7 @@ public class aienemey : MonoBehaviour {
 	public float speed=0.8f;
 	public float life=100;
 	public float maxsizesclad=10;
-	private float steep,sclad;
+	private float step,sclad;
 	public GameObject[] optimize;
 
 
@@ -42,7 +42,7 @@ public class aienemey : MonoBehaviour {
 	private float reload_timer;
 
 
-	private bool creat_patch;
+	private bool creat_path;
 
 	private lunageme lgame;
 	private Vector2 v2Temp;
@@ -236,8 +236,8 @@ lgame.gameobj[102].GetComponent<TextMeshPro>().text=string.Format("${0}",Global.
 
 	public void init_ai(){
 		lgame=lg.GetComponent<lunageme>();
-		creat_patch=false;
-		steep=0;
+		creat_path=false;
+		step=0;
 		sclad=0;
 
 		reload_timer=0;
@@ -257,8 +257,8 @@ lgame.gameobj[102].GetComponent<TextMeshPro>().text=string.Format("${0}",Global.
 	/// Runs every frame but returns at once while a target is set; otherwise picks the closest
 	/// "GruntMineral" child.
 	/// </summary>
-	void CreatPatch() {
-		if(creat_patch)return;
+	void CreatPath() {
+		if(creat_path)return;
 		float distance=float.MaxValue;
 
 		int tmineral=0;
@@ -274,7 +274,7 @@ float distcheck=Vector2.Distance(child.position, gameObject.transform.position);
 
 if(distance>distcheck){
 	movemineral=child.gameObject;
-	creat_patch=true;
+	creat_path=true;
 	distance=distcheck;
 }
 
@@ -313,9 +313,9 @@ if(distance>distcheck){
 
 	void move_ai(float movex, float movey, float apx, float apy){
 
-		// Digging is checked only when steep is 0, that is once per half tile of travel, not every
+		// Digging is checked only when step is 0, that is once per half tile of travel, not every
 		// frame.
-		if(steep==0){
+		if(step==0){
 			lgame.lock_control();
 			// The bot's own collider is disabled so the probe ray does not hit the bot itself.
 			gameObject.GetComponent<BoxCollider2D>().enabled=false;
@@ -374,9 +374,9 @@ if(distance>distcheck){
 
 		 // Steps are positive or negative on one axis only, so the absolute sum is the distance
 		 // moved this frame.
-		 steep+=Mathf.Abs(movex+movey);
-		if(steep>=lgame.sizey_platform*0.5f){
-			steep=0;
+		 step+=Mathf.Abs(movex+movey);
+		if(step>=lgame.sizey_platform*0.5f){
+			step=0;
 		}
 
 	}
@@ -426,8 +426,8 @@ if(distance>distcheck){
 		if (Global.typeGame!=0) {
 			return;
 		}
-		CreatPatch();
-		if(creat_patch){
+		CreatPath();
+		if(creat_path){
 
 			if(gameObject.transform.position.x!=movemineral.transform.position.x){
 				if(upeffect.activeSelf)upeffect.SetActive(false);
@@ -469,13 +469,13 @@ if(distance>distcheck){
 				}
 
 			}else{
-				// Zero offsets still make move_ai probe the bot's own position when steep is 0.
+				// Zero offsets still make move_ai probe the bot's own position when step is 0.
 				move_ai(speed*Time.deltaTime,0,0,0);
 				if(sclad>=maxsizesclad){
 
 				Teleport_ai();
 				}
-				creat_patch=false;
+				creat_path=false;
 
 
 			}
