@@ -49,7 +49,7 @@ public class Highscore : MonoBehaviour
 
 
 	        jc = new AndroidJavaClass("com.werplay.androidutilities.CallActivity");
-	        jo = jc.CallStatic<AndroidJavaObject>("getInstance");;
+	        jo = jc.CallStatic<AndroidJavaObject>("getInstance");
 	        // This object's name is handed to the native side. The public pressedPositive,
 	        // pressedNegative and pressedNeutral methods take the Tag string of a dialog button
 	        // press.
