@@ -70,10 +70,10 @@ public class scene
 	void make()
 	{
 		// Markers: level edges, bottom, terrain start (top-left tile), home and teleport points.
-		go[0] = obj("leftedge", null, -6, 0);
-		go[1] = obj("rightedge", null, 6, 0);
+		go[0] = obj("leftedge", null, -9, 0);
+		go[1] = obj("rightedge", null, 9, 0);
 		go[2] = obj("bottom", null, 0, -100);
-		go[4] = obj("terranstart", null, -6, 1.75f);
+		go[4] = obj("terranstart", null, -9, 1.75f);
 		go[49] = obj("home", null, -2, 2.3f);
 		go[84] = obj("teleporthome", null, 0, 3.5f);
 		go[80] = obj("teleportmark", null, 0, 0);

@@ -23,6 +23,11 @@ public class jobs
 		Assert.True(voids > 0);
 		Assert.True(go(94).transform.children().All(t => t.name == "GruntMineral" && t.FindChild("mineral").gameObject.activeSelf));
 		Assert.NotEmpty(go(94).transform.children());
+		// Digging down makes more ground, row after row, over no tile already laid.
+		for (int i = 0; i < 4; i++) touch("down");
+		var tiles = go(5).transform.children().SelectMany(c => c.children()).Concat(go(94).transform.children());
+		Assert.True(tiles.Count() > lg.terran_num_start_game);
+		Assert.Equal(tiles.Count(), tiles.Select(t => t.position).Distinct().Count());
 
 		Global.select_level = 1;
 		Global.num_monet_ai = 300;

@@ -12,7 +12,7 @@ public static class play
 	public static lunageme lg { get { return s.lg; } }
 	public static GameObject go(int i) { return s.go[i]; }
 
-	public static scene start(int seed = 3)
+	public static scene start(int seed = 4)
 	{
 		Global.upgrade_game = new int[8];
 		Global.upgrade_add_game = new int[8];

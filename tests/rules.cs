@@ -76,7 +76,7 @@ public class rules
 		Assert.True(heropos.y < 1.3f);
 		Assert.Equal(depth + 5 * (int)((2.2f - heropos.y) / 0.5f + 0.01f), lg.inter_posmetrov);
 
-		go(8).transform.position = new Vector3(2.2f, 2.2f, 0);
+		go(8).transform.position = new Vector3(5.2f, 2.2f, 0);
 		frames(2);
 		touch("right", 20);
 		Assert.True(Camera.main.transform.position.x < heropos.x - 0.3f);
